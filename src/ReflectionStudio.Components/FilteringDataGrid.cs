@@ -1,0 +1,8 @@
+namespace Labs.Filtering
+{
+    using System.Windows.Controls;
+
+    public class FilteringDataGrid : DataGrid
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace ReflectionStudio.Core.Database
+{
+    using System.Data;
+
+    public class INTEXDataSet : DataSet
+    {
+    }
+}
