@@ -76,7 +76,7 @@ namespace WPFExcelReport.Tests
             rpt.exAgent = new WB03WBData(this.dicParamater).exAgent;
             rpt.dsSource = setUI;
             rpt.REPORT2EXCEL("EXCEL");
-            using (FileStream stream = File.OpenRead(Directory.GetFiles(this.strSalesFolder).Single()))
+            using (FileStream stream = File.OpenRead(Path.Combine(this.strSalesFolder, "成品结存报表" + DateTime.Today.ToString("yyyyMMdd") + ".xls")))
             {
                 IWorkbook book = new HSSFWorkbook(stream);
                 return book.GetSheetAt(book.NumberOfSheets - 1);

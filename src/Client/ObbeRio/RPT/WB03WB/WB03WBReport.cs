@@ -52,7 +52,7 @@ namespace WPFExcelReport
             base.exAgent.Open(strFileName);
             base.exAgent.Company = "";
             base.exAgent.strExcelFile = this.strExcelFile;
-            string date = DateTime.Now.Year.ToString() + DateTime.Now.Month + DateTime.Now.Day;
+            string date = DateTime.Now.ToString("yyyyMMdd");
             strNewSheetFileName = @"Sales\成品结存报表" + date + ".xls";
             strNewSheetName = DateTime.Now.ToShortTimeString().Replace(":", "");
             base.exAgent.CreateNewSheet(strNewSheetFileName, strSheetName, strNewSheetName, "", "");
