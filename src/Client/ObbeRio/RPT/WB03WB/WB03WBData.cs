@@ -20,7 +20,6 @@ namespace WPFExcelReport
         public DataSet BuildData(DataSet setResult, DataRow dwThis)
         {
             DataSet dsInUse = new DataSet();
-            DataSet dsUp = new DataSet();
             try
             {
                 this.orlReadCommand = this.OracleDB.CreateCommand();
@@ -28,12 +27,12 @@ namespace WPFExcelReport
                 this.orlReadCommand.Parameters.Add("ARTICLE", OracleType.NVarChar).Value = dwThis["ARTICLE"].ToString();
                 this.orlReadCommand.Parameters.Add("WBBDPART", OracleType.NVarChar).Value = dwThis["BATCH"].ToString();
 
-                dsUp = base.Connect2Proxy(this.orlReadCommand);
-                if (dsUp.Tables.Count > 0)
+                dsInUse = base.Connect2Proxy(this.orlReadCommand);
+                if (dsInUse.Tables.Count > 0)
                 {
 
-                    dsUp.Tables[0].TableName = "FINISH_INVENTORY_SUMMARY";
-                    foreach (DataRow data1 in dsUp.Tables["FINISH_INVENTORY_SUMMARY"].Rows)
+                    dsInUse.Tables[0].TableName = "FINISH_INVENTORY_SUMMARY";
+                    foreach (DataRow data1 in dsInUse.Tables["FINISH_INVENTORY_SUMMARY"].Rows)
                     {
                         byte[] bytes;
                         string strMember = "WBBBESCHICH";
@@ -50,7 +49,7 @@ namespace WPFExcelReport
                         data1[strMember] = str;
                     }
                 }
-                setResult.Merge(dsUp);
+                setResult.Merge(dsInUse);
             }
             catch (Exception exception)
             {
