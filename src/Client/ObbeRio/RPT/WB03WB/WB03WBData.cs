@@ -32,21 +32,21 @@ namespace WPFExcelReport
                 {
 
                     dsInUse.Tables[0].TableName = "FINISH_INVENTORY_SUMMARY";
-                    foreach (DataRow data1 in dsInUse.Tables["FINISH_INVENTORY_SUMMARY"].Rows)
+                    foreach (DataRow dwData in dsInUse.Tables["FINISH_INVENTORY_SUMMARY"].Rows)
                     {
                         byte[] bytes;
                         string strMember = "WBBBESCHICH";
-                        bytes = Encoding.GetEncoding("ISO-8859-1").GetBytes(data1[strMember].ToString().Trim());
+                        bytes = Encoding.GetEncoding("ISO-8859-1").GetBytes(dwData[strMember].ToString().Trim());
                         string str = Encoding.GetEncoding("gb2312").GetString(bytes);
-                        data1[strMember] = str;
+                        dwData[strMember] = str;
                         strMember = "ARTICLE";
-                        bytes = Encoding.GetEncoding("ISO-8859-1").GetBytes(data1[strMember].ToString().Trim());
+                        bytes = Encoding.GetEncoding("ISO-8859-1").GetBytes(dwData[strMember].ToString().Trim());
                         str = Encoding.GetEncoding("gb2312").GetString(bytes);
-                        data1[strMember] = str;
+                        dwData[strMember] = str;
                         strMember = "COLORDES";
-                        bytes = Encoding.GetEncoding("ISO-8859-1").GetBytes(data1[strMember].ToString().Trim());
+                        bytes = Encoding.GetEncoding("ISO-8859-1").GetBytes(dwData[strMember].ToString().Trim());
                         str = Encoding.GetEncoding("gb2312").GetString(bytes);
-                        data1[strMember] = str;
+                        dwData[strMember] = str;
                     }
                 }
                 setResult.Merge(dsInUse);
@@ -72,17 +72,17 @@ namespace WPFExcelReport
                 {
 
                     dsInUse.Tables[0].TableName = "FINISH_INVENTORY_SUMMARY";
-                    foreach (DataRow data1 in dsInUse.Tables["FINISH_INVENTORY_SUMMARY"].Rows)
+                    foreach (DataRow dwData in dsInUse.Tables["FINISH_INVENTORY_SUMMARY"].Rows)
                     {
                         byte[] bytes;
                         string strMember = "WBBBESCHICH";
-                        bytes = Encoding.GetEncoding("ISO-8859-1").GetBytes(data1[strMember].ToString().Trim());
+                        bytes = Encoding.GetEncoding("ISO-8859-1").GetBytes(dwData[strMember].ToString().Trim());
                         string str = Encoding.GetEncoding("gb2312").GetString(bytes);
-                        data1[strMember] = str;
+                        dwData[strMember] = str;
                         strMember = "ARTICLE";
-                        bytes = Encoding.GetEncoding("ISO-8859-1").GetBytes(data1[strMember].ToString().Trim());
+                        bytes = Encoding.GetEncoding("ISO-8859-1").GetBytes(dwData[strMember].ToString().Trim());
                         str = Encoding.GetEncoding("gb2312").GetString(bytes);
-                        data1[strMember] = str;
+                        dwData[strMember] = str;
                     }
                 }
                 setResult.Merge(dsInUse);
