@@ -1,7 +1,6 @@
 namespace WPFExcelReport
 {
     using System;
-    using System.Collections;
     using System.Collections.Generic;
 
     public class WB03WBReport : BaseReport
@@ -43,7 +42,6 @@ namespace WPFExcelReport
 
         public void REPORT2EXCEL(string fileType)
         {
-            Queue queue = new Queue();
             string strNewSheetFileName = "";
             string strNewSheetName = "";
             string strSheetName = "Sales_Finish_Stock";
